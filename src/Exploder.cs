@@ -49,8 +49,12 @@ public class Exploder : MonoBehaviour, Framework.GameObjectPool.IPoolable
 
         for (int ii = 0; ii < _bodies.Length; ii++)
         {
+			// Save position and rotation.
+			_bodiesInitialPosition[ii] = _bodies[ii].transform.localPosition;
+			_bodiesInitialRotation[ii] = _bodies[ii].transform.localRotation;
+			
             // In follow mode each part only takes the parent's velocity and is detached, with no
-            // hiding, impulse or saved pose.
+            // hiding or impulse.
             if ( _toFollowAirplaneDirection )
             {
 			    _bodies[ii].velocity = planeBody.velocity;
@@ -66,10 +70,6 @@ public class Exploder : MonoBehaviour, Framework.GameObjectPool.IPoolable
 					_bodies[ii].gameObject.SetActive(false);
 					continue;
 				}
-				
-				// Save position and rotation.
-				_bodiesInitialPosition[ii] = _bodies[ii].transform.localPosition;
-				_bodiesInitialRotation[ii] = _bodies[ii].transform.localRotation;
 				
 			    Vector3 randomVector;
 			
