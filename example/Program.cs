@@ -1,6 +1,6 @@
 /*
- * The start: does the engine's part. It builds an airplane as a scene would hold it, crashes it
- * twice through a GameObjectPool and prints where the parts go.
+ * The start: does the engine's part. It builds an airplane, crashes it twice through a
+ * GameObjectPool and prints where the parts go.
  */
 using System.Reflection;
 using Framework;
@@ -50,7 +50,7 @@ public static class Program
         {
             GameObject airplane = pool.Instantiate(original, new Vector3(0, 100 * round, 0), Quaternion.identity);
             Rigidbody[] parts = Crash(airplane);
-            Print("Crash of airplane " + airplane.GetHashCode(), parts);
+            Print("Crash " + round, parts);
             pool.Destroy(airplane);
             Print("Returned", parts);
         }

@@ -36,8 +36,9 @@ public class GameObjectPool : IUnityObjectManager
 
     public void Destroy(GameObject obj)
     {
+        GameObject original = _originals[obj];
         foreach (IPoolable poolable in obj.GetComponentsInChildren<IPoolable>(true))
-            poolable.PoolReset(_originals[obj]);
+            poolable.PoolReset(original);
         obj.SetActive(false);
         _free.Add(obj);
     }

@@ -65,8 +65,11 @@ public class Object
         }
         foreach (object copy in copies.Values)
             foreach (FieldInfo field in copy.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                if (field.GetValue(copy) is Object && copies.ContainsKey((Object)field.GetValue(copy)))
-                    field.SetValue(copy, copies[(Object)field.GetValue(copy)]);
+            {
+                Object value = field.GetValue(copy) as Object;
+                if (value && copies.ContainsKey(value))
+                    field.SetValue(copy, copies[value]);
+            }
         GameObject root = (GameObject)copies[original];
         root.transform.position = position;
         root.transform.localRotation = rotation;
