@@ -43,10 +43,12 @@ public class ExploderTests
         }
     }
 
-    [Fact]
-    public void PoolDestroyPutsPartsBack()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void PoolDestroyPutsPartsBack(bool follow)
     {
-        GameObject original = Program.Airplane(1, true);
+        GameObject original = Program.Airplane(0, follow);
         GameObject airplane = Take(original);
         Rigidbody[] parts = Program.Crash(airplane);
         _pool.Destroy(airplane);

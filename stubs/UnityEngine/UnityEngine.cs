@@ -18,12 +18,7 @@ public struct Vector3
     public float x, y, z;
     public static readonly Vector3 zero = new Vector3();
 
-    public Vector3(float x, float y, float z)
-    {
-        this.x = x;
-        this.y = y;
-        this.z = z;
-    }
+    public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
     public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 
