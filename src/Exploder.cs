@@ -8,7 +8,7 @@
 using UnityEngine;
 using Framework;
 
-public class Exploder : MonoBehaviour, Framework.GameObjectPool.IPoolable
+public class Exploder : MonoBehaviour, GameObjectPool.IPoolable
 {
     [SerializeField]
     private Vector3 _explosionDirection;     // Vector of each direction the explosion will go.
